@@ -92,6 +92,7 @@ public class GameController : MonoBehaviour
         GetResearchLetter();
 
         roundText.text = "Day " + round;
+        letterController.DisplayAlienMessage(incomingWords[round - 1]);
     }
 
     private void buttonSetup(Button btn)
