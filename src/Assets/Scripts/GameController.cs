@@ -62,24 +62,18 @@ public class GameController : MonoBehaviour
         wordsController.LoadWordData();
 
         //Add Event Triggers
-        Button btn = btnHelp.GetComponent<Button>();
-        btn.onClick.AddListener(HelpMenu);
+        btnHelp.onClick.AddListener(HelpMenu);
 
-        btn = btnResearchPeace.GetComponent<Button>();
-        buttonSetup(btn);
-        btn.onClick.AddListener(ResearchPeace);
+        buttonSetup(btnResearchPeace);
+        btnResearchPeace.onClick.AddListener(ResearchPeace);
 
-        btn = btnResearchWar.GetComponent<Button>();
-        buttonSetup(btn);
-        btn.onClick.AddListener(ResearchWar);
+        buttonSetup(btnResearchWar);
+        btnResearchWar.onClick.AddListener(ResearchWar);
 
-        btn = btnYes.GetComponent<Button>();
-        btn.onClick.AddListener(ConfirmYes);
-        btn = btnNo.GetComponent<Button>();
-        btn.onClick.AddListener(ConfirmNo);
+        btnYes.onClick.AddListener(ConfirmYes);
+        btnNo.onClick.AddListener(ConfirmNo);
 
-        btn = btnRestart.GetComponent<Button>();
-        btn.onClick.AddListener(RestartGame);
+        btnRestart.onClick.AddListener(RestartGame);
 
         SpriteAnimation anim = foregroundAnim.GetComponent<SpriteAnimation>();
         StartCoroutine(anim.PlayAnimation("Foreground", 0.5f, true));
