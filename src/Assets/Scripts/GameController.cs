@@ -184,8 +184,7 @@ public class GameController : MonoBehaviour
     {
         if (incompleteLetters.Count > 0)
         {
-            string pickLetter = incompleteLetters[Random.Range(0, incompleteLetters.Count)];
-            researchLetter = pickLetter;
+            researchLetter = incompleteLetters[Random.Range(0, incompleteLetters.Count)];
         }
     }
 
@@ -193,8 +192,7 @@ public class GameController : MonoBehaviour
     {
         incomingWords.Add(word.ToUpper());
 
-        char[] letters = word.ToCharArray();
-        foreach (char letter in letters)
+        foreach (char letter in word)
         {
             if(!incompleteLetters.Contains(letter.ToString().ToUpper()))
             {
@@ -205,10 +203,9 @@ public class GameController : MonoBehaviour
 
     void RoundComplete()
     {
-        string pickLetter = researchLetter;
-        letterController.AddComplete(pickLetter);
+        letterController.AddComplete(researchLetter);
 
-        incompleteLetters.Remove(pickLetter);
+        incompleteLetters.Remove(researchLetter);
         GetResearchLetter();
     }
     #endregion

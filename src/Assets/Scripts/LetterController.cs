@@ -62,15 +62,14 @@ public class LetterController : MonoBehaviour
     #region Alien Word Msg
     public void DisplayAlienMessage(string word)
     {
-        char[] letters_array = word.ToCharArray();
         float tempSpriteX = spriteX;
-        foreach (char letter in letters_array)
+        foreach (char letter in word)
         {
             Transform letterObject = letters[letter.ToString()];
             Letter _letter = letterObject.GetComponent<Letter>();
 
             Transform messageObject = Instantiate(textPrefab, transform.position, transform.rotation);
-            messageObject.transform.SetParent(AlienMsgPanel);
+            messageObject.SetParent(AlienMsgPanel);
             messageObject.GetComponent<Image>().sprite = _letter.GetSprite();
             messageObject.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             messageObject.localPosition = new Vector3(tempSpriteX, spriteY, 0);
