@@ -245,9 +245,9 @@ public class GameController : MonoBehaviour
         {
             statsController.addPeace(1);
 
-            GameObject _object = Instantiate(peaceDot, transform.position, transform.rotation);
-            _object.transform.SetParent(DotsObject);
-            _object.transform.localPosition = new Vector3(peaceDotX, feedbackY, 0f);
+            GameObject dot = Instantiate(peaceDot, transform.position, transform.rotation);
+            dot.transform.SetParent(DotsObject);
+            dot.transform.localPosition = new Vector3(peaceDotX, feedbackY, 0f);
             peaceDotX -= 30;
 
             NextRound();
@@ -256,9 +256,9 @@ public class GameController : MonoBehaviour
         {
             statsController.addWar(1);
 
-            GameObject _object = Instantiate(warDot, transform.position, transform.rotation);
-            _object.transform.SetParent(DotsObject);
-            _object.transform.localPosition = new Vector3(warDotX, feedbackY, 0f);
+            GameObject dot = Instantiate(warDot, transform.position, transform.rotation);
+            dot.transform.SetParent(DotsObject);
+            dot.transform.localPosition = new Vector3(warDotX, feedbackY, 0f);
             warDotX += 30;
 
             NextRound();

@@ -16,10 +16,10 @@ public class StatsController : MonoBehaviour
 
     void Start()
     {
-       Initialized();
+       Initialize();
     }
 
-    void Initialized()
+    void Initialize()
     {
         alienPeace = Random.Range(1, totalStats);
         alienWar = totalStats - alienPeace;
